@@ -77,6 +77,15 @@ public class GameTests
         Assert.DoesNotContain("SpecialCase", changed);
         Assert.Contains("GainMult:  2.00x", changed);
         Assert.Contains("StartMult:  1.00x", changed);
+
+        // while a field is typed in its text can be empty or a sign
+        TextWriter standardError = System.Console.Error;
+        StringWriter errors = new StringWriter();
+        System.Console.SetError(errors);
+        Object.FindFirstObjectByType<GameManager>().startingTimeField.text = "-";
+        Assert.Contains("StartMult:  1.00x", Do("wait 1"));
+        System.Console.SetError(standardError);
+        Assert.Equal("", errors.ToString());
     }
 
     [Fact]
@@ -97,6 +106,16 @@ public class GameTests
         Assert.Contains("IT: 100", maxUnder);
         Assert.Contains("MT: 2", maxUnder);
         Assert.Contains("Min>Max", maxUnder);
+
+        string emptied = Do("type MT", "type IT 60");
+        Assert.Contains("MT: 2", emptied);
+        Assert.Contains("IT: 60", emptied);
+        Assert.DoesNotContain("Min>Max", emptied);
+        Assert.Contains("IT: 60", Do("type IT"));
+
+        Do("type GT", "click Back");
+        Assert.Contains("== Quiz ==", Do("click Start"));
+        Assert.Equal(3, GameManager.increment);
     }
 
     [Fact]

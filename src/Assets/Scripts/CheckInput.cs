@@ -27,7 +27,7 @@ public class CheckInput : MonoBehaviour
     {
         TMP_InputField fieldInput = field.GetComponent<TMP_InputField>();
         Debug.Log(placeholder);
-        bool badChar = false;
+        bool badChar = fieldInput.text.Length == 0;
         for (int i = 0; i < fieldInput.text.Length; i++)
         {
             if(char.IsDigit(fieldInput.text[i]) == false)
